@@ -14,7 +14,7 @@ trap exit INT TERM
 sed "s|@RUN@|$run|g; s|@SRC@|$root/src|g" nginx.conf > "$run/nginx.conf"
 dotnet stubs/SqlServer/bin/SqlServer.dll src/App_Data/EKS.sql 1433 &
 for i in $(seq 60); do (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null && break; sleep 0.5; done
-fastcgi-mono-server4 --socket=tcp:127.0.0.1:9000 --applications=/:"$root/src" > "$run/fastcgi.log" 2>&1 &
+fastcgi-mono-server4 --socket=tcp:127.0.0.1:9000 --applications=/:"$root/src" &
 nginx -p "$run" -c "$run/nginx.conf" &
 for i in $(seq 60); do curl -s -m 60 -o /dev/null http://127.0.0.1:8080/ && break; sleep 1; done
 echo "EKStestelev: http://127.0.0.1:8080/"

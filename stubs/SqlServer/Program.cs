@@ -16,7 +16,7 @@ using (var load = db.CreateCommand())
     load.CommandText = File.ReadAllText(args[0]);
     load.ExecuteNonQuery();
 }
-byte[] Collation = [0x09, 0x04, 0xD0, 0x00, 0x34]; // Latin1_General_CI_AS
+byte[] collation = [0x09, 0x04, 0xD0, 0x00, 0x34]; // Latin1_General_CI_AS
 var listener = new TcpListener(IPAddress.Loopback, args.Length > 1 ? int.Parse(args[1]) : 1433);
 listener.Start();
 while (true)
@@ -93,7 +93,7 @@ byte[] LoginAck()
     w.Write(name);
     w.Write([15, 0, 0, 0]);
     w.Write([0xE3, 8, 0, 7, 5]); // ENVCHANGE: the collation the client gives its string parameters
-    w.Write(Collation);
+    w.Write(collation);
     w.Write((byte)0);
     Done(w, 0xFD, 0, 0);
     return o.ToArray();
@@ -155,7 +155,7 @@ byte[] Run(string sql, IEnumerable<(string, object)> parameters, byte done)
             else
             {
                 w.Write([0xE7, 0x40, 0x1F]); // NVARCHAR(4000)
-                w.Write(Collation);
+                w.Write(collation);
             }
             w.Write((byte)names[i].Length);
             w.Write(Encoding.Unicode.GetBytes(names[i]));
