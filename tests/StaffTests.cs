@@ -67,8 +67,8 @@ namespace EKStestelev.Tests
             Assert.Equal(new[] { "Berg", "Dahl", "Hansen", "Hansen", "Olsen" }, Column(page, "GridView2", 0));
 
             page.Click("Fag");
-            Assert.Equal(new[] { "Bakke Norsk", "Nilsen Engelsk", "Nilsen Matematikk" },
-                page.Rows("GridView2").Select(r => r[1] + " " + r[3]).OrderBy(r => r.Split(' ')[0]).ThenBy(r => r));
+            Assert.Equal(new[] { "Bakke", "Nilsen", "Nilsen" }, Column(page, "GridView2", 1));
+            Assert.Equal(new[] { "Bakke Norsk", "Nilsen Engelsk", "Nilsen Matematikk" }, page.Rows("GridView2").Select(r => r[1] + " " + r[3]).OrderBy(r => r));
         }
     }
 }
