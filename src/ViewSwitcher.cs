@@ -36,7 +36,7 @@ namespace EKStestelev
                 return;
             }
 
-            string switchUrl = GetRouteUrl(switchViewRouteName, new { newView = AlternateView, decision = true });
+            string switchUrl = GetRouteUrl(switchViewRouteName, new { view = AlternateView, __FriendlyUrls_SwitchViews = true });
             // The current raw URL is encoded so its own query string stays a single ReturnUrl
             // value.
             switchUrl += "?ReturnUrl=" + HttpUtility.UrlEncode(Request.RawUrl);

@@ -35,6 +35,7 @@ namespace EKStestelev.Tests
             var browser = new Browser();
             browser.Get("/Contact");
             Assert.Contains("Desktop visning", browser.Html);
+            Assert.Equal("/__FriendlyUrls_SwitchView/Mobile?ReturnUrl=%2fContact", SwitchLink(browser.Html));
 
             browser.Get(SwitchLink(browser.Html));
             Assert.Equal("/Contact", browser.Url.AbsolutePath);

@@ -23,7 +23,7 @@ namespace Microsoft.AspNet.FriendlyUrls
     {
         public static void EnableFriendlyUrls(this RouteCollection routes, FriendlyUrlSettings settings)
         {
-            routes.Add("AspNet.FriendlyUrls.SwitchView", new Route("SwitchView/{newView}/{decision}", new SwitchViewHandler()));
+            routes.Add("AspNet.FriendlyUrls.SwitchView", new Route("__FriendlyUrls_SwitchView/{view}", new RouteValueDictionary { { "__FriendlyUrls_SwitchViews", true } }, new SwitchViewHandler()));
             foreach (string file in Directory.GetFiles(HostingEnvironment.MapPath("~/"), "*.aspx"))
             {
                 string name = Path.GetFileNameWithoutExtension(file);
@@ -47,7 +47,7 @@ namespace Microsoft.AspNet.FriendlyUrls
         }
     }
 
-    /// <summary>Records the view chosen in newView in a cookie, then goes back to ReturnUrl.</summary>
+    /// <summary>Records the view chosen in view in a cookie, then goes back to ReturnUrl.</summary>
     class SwitchViewHandler : IRouteHandler, IHttpHandler
     {
         public IHttpHandler GetHttpHandler(RequestContext requestContext) => this;
@@ -55,7 +55,7 @@ namespace Microsoft.AspNet.FriendlyUrls
 
         public void ProcessRequest(HttpContext context)
         {
-            context.Response.Cookies.Add(new HttpCookie(WebFormsFriendlyUrlResolver.ViewCookie, (string)context.Request.RequestContext.RouteData.Values["newView"]));
+            context.Response.Cookies.Add(new HttpCookie(WebFormsFriendlyUrlResolver.ViewCookie, (string)context.Request.RequestContext.RouteData.Values["view"]));
             context.Response.Redirect(context.Request.QueryString["ReturnUrl"] ?? "~/");
         }
     }
