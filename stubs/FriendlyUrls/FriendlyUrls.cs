@@ -47,7 +47,7 @@ namespace Microsoft.AspNet.FriendlyUrls
         }
     }
 
-    /// <summary>Records the view chosen in view in a cookie, then goes back to ReturnUrl.</summary>
+    /// <summary>Records the view named by the route's {view} value in a cookie, then goes back to ReturnUrl.</summary>
     class SwitchViewHandler : IRouteHandler, IHttpHandler
     {
         public IHttpHandler GetHttpHandler(RequestContext requestContext) => this;
