@@ -47,9 +47,9 @@ namespace EKStestelev
         protected void SøkElever_Click(object sender, EventArgs e)
         {
             SqlParameter databaseServerParameter;
-            string sqlConnectedClass = ConfigurationManager.ConnectionStrings["ConnCms"].ConnectionString;
+            string connectionString = ConfigurationManager.ConnectionStrings["ConnCms"].ConnectionString;
             DataTable dtLagreSøk = new DataTable();
-            using (SqlConnection con = new SqlConnection(sqlConnectedClass))
+            using (SqlConnection con = new SqlConnection(connectionString))
             {
 
                 con.Open();
@@ -83,9 +83,9 @@ namespace EKStestelev
         protected void BindDropDownKlasse(object sender, EventArgs e)
         {
 
-            string sqlConnectedClass = ConfigurationManager.ConnectionStrings["ConnCms"].ConnectionString;
+            string connectionString = ConfigurationManager.ConnectionStrings["ConnCms"].ConnectionString;
             DataTable dtLagreKlasse = new DataTable();
-            using (SqlConnection con = new SqlConnection(sqlConnectedClass))
+            using (SqlConnection con = new SqlConnection(connectionString))
             {
 
                 con.Open();
@@ -112,9 +112,9 @@ namespace EKStestelev
         }
         protected void BindDropDownFag()
         {
-            string sqlConnectedClass = ConfigurationManager.ConnectionStrings["ConnCms"].ConnectionString;
+            string connectionString = ConfigurationManager.ConnectionStrings["ConnCms"].ConnectionString;
             DataTable dtBindFag = new DataTable();
-            using (SqlConnection con = new SqlConnection(sqlConnectedClass))
+            using (SqlConnection con = new SqlConnection(connectionString))
             {
 
                 con.Open();
@@ -177,9 +177,9 @@ namespace EKStestelev
         }
         private DataTable AntallElever()
         {
-            string sqlConnectedClass = ConfigurationManager.ConnectionStrings["ConnCms"].ConnectionString;
+            string connectionString = ConfigurationManager.ConnectionStrings["ConnCms"].ConnectionString;
             DataTable dtAntallElever = new DataTable();
-            using (SqlConnection con = new SqlConnection(sqlConnectedClass))
+            using (SqlConnection con = new SqlConnection(connectionString))
             {
 
                 con.Open();
@@ -197,9 +197,9 @@ namespace EKStestelev
         }
         private DataTable LærerFag()
         {
-            string sqlConnectedClass = ConfigurationManager.ConnectionStrings["ConnCms"].ConnectionString;
+            string connectionString = ConfigurationManager.ConnectionStrings["ConnCms"].ConnectionString;
             DataTable dtLærerFag = new DataTable();
-            using (SqlConnection con = new SqlConnection(sqlConnectedClass))
+            using (SqlConnection con = new SqlConnection(connectionString))
             {
 
                 con.Open();
@@ -217,9 +217,9 @@ namespace EKStestelev
         }
         private DataTable AlleElever()
         {
-            string sqlConnectedClass = ConfigurationManager.ConnectionStrings["ConnCms"].ConnectionString;
+            string connectionString = ConfigurationManager.ConnectionStrings["ConnCms"].ConnectionString;
             DataTable dtAlleElever = new DataTable();
-            using (SqlConnection con = new SqlConnection(sqlConnectedClass))
+            using (SqlConnection con = new SqlConnection(connectionString))
             {
 
                 con.Open();
@@ -235,9 +235,9 @@ namespace EKStestelev
         }
         private DataTable GetFag(string selectedfag)
         {
-            string sqlConnectedClass = ConfigurationManager.ConnectionStrings["ConnCms"].ConnectionString;
+            string connectionString = ConfigurationManager.ConnectionStrings["ConnCms"].ConnectionString;
             DataTable dtGetFag = new DataTable();
-            using (SqlConnection conn = new SqlConnection(sqlConnectedClass))
+            using (SqlConnection conn = new SqlConnection(connectionString))
             {
                 conn.Open();
 
@@ -260,9 +260,9 @@ namespace EKStestelev
         }
         private DataTable GetKlasse(string selectedklasse)
         {
-            string sqlConnectedClass = ConfigurationManager.ConnectionStrings["ConnCms"].ConnectionString;
+            string connectionString = ConfigurationManager.ConnectionStrings["ConnCms"].ConnectionString;
             DataTable dtGetFag = new DataTable();
-            using (SqlConnection conn = new SqlConnection(sqlConnectedClass))
+            using (SqlConnection conn = new SqlConnection(connectionString))
             {
                 conn.Open();
 
@@ -286,9 +286,9 @@ namespace EKStestelev
 
         private DataTable GetFagKlasse(string selectedfag, string selectedklasse)
         {
-            string sqlConnectedClass = ConfigurationManager.ConnectionStrings["ConnCms"].ConnectionString;
+            string connectionString = ConfigurationManager.ConnectionStrings["ConnCms"].ConnectionString;
             DataTable dtGetFag = new DataTable();
-            using (SqlConnection conn = new SqlConnection(sqlConnectedClass))
+            using (SqlConnection conn = new SqlConnection(connectionString))
             {
                 conn.Open();
 
