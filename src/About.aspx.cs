@@ -46,7 +46,7 @@ namespace EKStestelev
         }
         protected void SøkElever_Click(object sender, EventArgs e)
         {
-            SqlParameter databaseServerParameter;
+            SqlParameter elevEtternavn;
             string connectionString = ConfigurationManager.ConnectionStrings["ConnCms"].ConnectionString;
             DataTable dtLagreSøk = new DataTable();
             using (SqlConnection con = new SqlConnection(connectionString))
@@ -60,9 +60,9 @@ namespace EKStestelev
                 getFag.CommandType = CommandType.Text;
                 // The surname is passed as a parameter and never spliced into the SQL. Only exact
                 // surname matches return rows.
-                databaseServerParameter = new SqlParameter("@elevEtternavn", System.Data.SqlDbType.NChar);
-                databaseServerParameter.Value = SøkElever.Text;
-                getFag.Parameters.Add(databaseServerParameter);
+                elevEtternavn = new SqlParameter("@elevEtternavn", SqlDbType.NChar);
+                elevEtternavn.Value = SøkElever.Text;
+                getFag.Parameters.Add(elevEtternavn);
                 SqlDataReader sdr = getFag.ExecuteReader();
                 dtLagreSøk.Load(sdr);
                 sdr.Close();
