@@ -325,9 +325,7 @@ namespace EKStestelev
         protected void Button1_Click(object sender, EventArgs e)
         {
 
-            DataTable ElevFag = AlleElever();
-
-            GridView2.DataSource = ElevFag;
+            GridView2.DataSource = AlleElever();
             GridView2.DataBind();
             AlleElever();
 
@@ -338,9 +336,7 @@ namespace EKStestelev
         /// </summary>
         protected void Antall_Click(object sender, EventArgs e)
         {
-            DataTable Antall = AntallElever();
-
-            GridView2.DataSource = Antall;
+            GridView2.DataSource = AntallElever();
             GridView2.DataBind();
             AntallElever();
         }
@@ -349,9 +345,7 @@ namespace EKStestelev
         /// </summary>
         protected void Fag_Click(object sender, EventArgs e)
         {
-            DataTable Lærer = LærerFag();
-
-            GridView2.DataSource = Lærer;
+            GridView2.DataSource = LærerFag();
             GridView2.DataBind();
             LærerFag();
         }
