@@ -27,17 +27,17 @@ namespace EKStestelev
         /// earlier index: for the array above it returns 3, not 6. An empty array returns 0.
         /// </summary>
         static int Min(int[] array) {
-            int tall = 0;
+            int posisjon = 0;
                 for (int i = 0; i < array.Length; i++)
                 {
                     
-                    if (array[i] < array[tall])
+                    if (array[i] < array[posisjon])
                     {
-                        tall = i;
+                        posisjon = i;
                     }
                 
                 }
-                return tall;
+                return posisjon;
                 
 
             }
